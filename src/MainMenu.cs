@@ -526,7 +526,7 @@ public class MainMenu : MonoBehaviour
 			PlayerPrefs.SetInt ("Bestclassic", 0);
 		}
 		if (!PlayerPrefs.HasKey ("Bestflash")) {
-			PlayerPrefs.SetInt ("Bestcflash", 0);
+			PlayerPrefs.SetInt ("Bestflash", 0);
 		}
 		if (!PlayerPrefs.HasKey ("Bestmirror")) {
 			PlayerPrefs.SetInt ("Bestmirror", 0);
