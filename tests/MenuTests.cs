@@ -14,6 +14,7 @@ public class MenuTests
 		Assert.Equal("Splash", Engine.SceneName);
 		Assert.Contains("scene: Menu", s.Do("wait 0.1"));
 		Assert.True(SoundManager.Instance.gameObject.activeInHierarchy);
+		Assert.True(PlayerPrefs.HasKey("Bestflash"));
 	}
 
 	[Fact]
