@@ -138,7 +138,11 @@ public class Session
 	List<string> Report()
 	{
 		var output = new List<string>();
-		for (; notices < Engine.Notices.Count; notices++) output.Add(Engine.Notices[notices]);
+		for (; notices < Engine.Notices.Count; notices++)
+		{
+			output.Add(Engine.Notices[notices]);
+			if (Engine.Notices[notices].StartsWith("scene: ")) shown.Clear();
+		}
 		for (; errors < Engine.Errors.Count; errors++) output.Add("error: " + Engine.Errors[errors].Split('\n')[0]);
 
 		var nowTexts = new Dictionary<Component, string>();

@@ -31,14 +31,10 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 		public static void DontDestroyOnLoad(Object target) { Engine.KeepOnLoad(target); }
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			T copy = (T)Engine.Clone(original);
-			Transform t = copy is GameObject g ? g.transform : ((Component)(Object)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
+			return (T)Engine.Clone(original, t => { t.position = position; t.rotation = rotation; });
 		}
 		public override string ToString() { return name; }
 	}
