@@ -134,6 +134,15 @@ public static class Scenes
 		return Engine.MakePrefab(root);
 	}
 
+	/// <summary>A hidden shot prefab: a copy stays hidden until it is fired.</summary>
+	static GameObject Shot(string name)
+	{
+		GameObject shot = Hidden(name);
+		Mesh(shot, Color.white);
+		Box(shot, 0.2f, 0.3f);
+		return shot;
+	}
+
 	static GameObject Trail(string name, Transform parent)
 	{
 		GameObject trail = Hidden(name, parent);
@@ -285,10 +294,7 @@ public static class Scenes
 		tut.PinkMaterial = Mat("Pink", new Color(1, 0.4f, 0.7f));
 		tut.YellowMaterial = Mat("Yellow", new Color(1, 0.9f, 0.2f));
 
-		GameObject shot = Obj("TutShot", null, 0, 0);
-		shot.SetActive(false);
-		Mesh(shot, Color.white);
-		Box(shot, 0.2f, 0.3f);
+		GameObject shot = Shot("TutShot");
 		var bullet = With<TutBullet>(shot);
 		bullet.Speed = 15;
 		bullet.YellowT = Trail("YellowTrail", shot.transform);
@@ -419,10 +425,7 @@ public static class Scenes
 		Button("BtnPlayAgain", over, 0, -250, 300);
 		Button("BtnHomeOver", over, 0, -400, 300);
 
-		GameObject shot = Obj("Shot", null, 0, 0);
-		shot.SetActive(false);
-		Mesh(shot, Color.white);
-		Box(shot, 0.2f, 0.3f);
+		GameObject shot = Shot("Shot");
 		var bullet = With<Bullet>(shot);
 		bullet.Speed = 15;
 		bullet.YellowT = Trail("YellowTrail", shot.transform);

@@ -29,7 +29,6 @@ namespace UnityEngine
 			foreach (var kv in source.colors) colors[kv.Key] = kv.Value;
 		}
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public bool HasProperty(string propertyName) { return colors.ContainsKey(propertyName); }
 		public Color GetColor(string propertyName)
 		{
 			Color c;
@@ -142,9 +141,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
-		public Transform transform { get { return collider ? collider.transform : null; } }
 	}
 
 	public static class Screen
@@ -197,7 +194,6 @@ namespace UnityEngine
 				{
 					best = d;
 					hitInfo.collider = c;
-					hitInfo.distance = d;
 					hitInfo.point = ray.origin + ray.direction * d;
 				}
 			}

@@ -157,7 +157,6 @@ namespace UnityEngine
 				position = world;
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
 		public Vector3 position
 		{
 			get { return ReferenceEquals(parentTransform, null) ? localPosition : parentTransform.position + localPosition; }
