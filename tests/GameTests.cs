@@ -81,7 +81,6 @@ public class GameTests
 		Assert.Equal(1, PlayerPrefs.GetInt("Surlevel"));
 		Assert.Equal("LEVEL\n1", Play.Text("SurvivalResult"));
 		Assert.True(Play.Find("LevelComplete").activeSelf);
-		Assert.Equal(0, PlayerPrefs.GetInt("Bestcombo") % 1);
 
 		s = GamePlay.Start(3, () => PlayerPrefs.SetInt("Surlevel", 3));
 		Assert.Equal("survive for 20 seconds", Play.Find("SurviveFor").GetComponent<TextMesh>().text);
