@@ -246,7 +246,6 @@ public static class Scenes
 		With<RotateMe>(menu.ModeEffect).speed = 30;
 		menu.shopeffect = Hidden("ShopEffect");
 		menu.PlaygroundParticle = Obj("MenuParticles", null, 0, 0);
-		menu.TouchParticle = Obj("TouchParticle", null, 0, 0);
 		var test = With<ParticleTest>(Obj("ParticleTest", null, 0, 0));
 		test.particle = With<ParticleSystem>(Obj("TestParticles", test.transform, 0, 0));
 		test.pink = With<ParticleSystem>(Obj("PinkParticles", test.transform, 0, 0));
@@ -255,7 +254,6 @@ public static class Scenes
 		var giftScript = With<GiftScript>(gift.gameObject);
 		giftScript.gifttimer = Label("GiftTimer", gift.transform, 0, -80, "", 200);
 		giftScript.GiftBGParticle = Obj("GiftGlow", gift.transform, 0, 0);
-		giftScript.giftparticle = With<ParticleSystem>(Obj("GiftParticles", gift.transform, 0, 0));
 		giftScript.giftpar = Particles("GiftBurst", gift.transform);
 		Text giftText = Label("GiftText", canvas, 0, 300, "+25");
 		giftText.gameObject.SetActive(false);
@@ -346,10 +344,6 @@ public static class Scenes
 		gm.BlackTexture = Tex("Black");
 		gm.WhiteTexture = Tex("White");
 		gm.PowerupTexture = new[] { Tex("Power0"), Tex("Power1"), Tex("Power2") };
-		gm.Pinkl1tex = Tex("PinkL1");
-		gm.Pinkl2tex = Tex("PinkL2");
-		gm.yellowl1tex = Tex("YellowL1");
-		gm.yellowl2tex = Tex("YellowL2");
 		gm.sticks = Engine.MakePrefab(Stick("Stick"));
 		for (int i = 0; i < 16; i++) gm.StickList.Add(Stick("Stick" + i.ToString("00")));
 		gm.NormalPink = BreakEffect("PinkBreak", new Color(1, 0.4f, 0.7f), true);
@@ -363,8 +357,6 @@ public static class Scenes
 		gm.WaveSlow = Hidden("WaveSlow");
 		gm.HeartShield = Hidden("HeartShield");
 		gm.WhiteFlash = Hidden("WhiteFlash");
-		gm.BG = Mat("Bg", Color.white);
-		gm.bgpower0 = new Color(0.5f, 0, 0);
 
 		GameObject rocket = Obj("Rocket", null, 0, 0);
 		Mesh(rocket, Color.white);
@@ -379,10 +371,9 @@ public static class Scenes
 		GameObject word = Obj("ComboWord", combo.transform, 0, 0);
 		Mesh(word, Color.white);
 		comboEffect.tmWord = With<TextMesh>(word);
-		gm.ComboEffect = Engine.MakePrefab(combo);
 
 		var ui = With<UIManager>(Obj("UIManager", null, 0, 0));
-		ui.ComboEffect = gm.ComboEffect;
+		ui.ComboEffect = Engine.MakePrefab(combo);
 		ui.gamecam = cam;
 		Transform canvas = Canvas();
 		ui.tmScore = Label("Score", canvas, 0, 520, "0");
@@ -452,7 +443,6 @@ public static class Scenes
 		ui.Goplayeffect = Hidden("GoPlayEffect");
 		ui.GameoverEffect = Hidden("GameoverEffect");
 		ui.playbgeffect = Hidden("PlayBgEffect");
-		ui.ConBgeffect = Hidden("ConBgEffect");
 		ui.ConscreenBGEffect = Hidden("ConScreenBgEffect");
 		ui.ButtonEffect = Hidden("ButtonEffect");
 		ui.NormalStickEffect = Hidden("NormalStickEffect");
