@@ -47,16 +47,13 @@ public static class GamePlay
 		stick.tag = tag;
 		stick.GetComponent<StickScript>().SetMusicNote(false, false);
 	}
-}
 
-public static class Keeping
-{
 	/// <summary>Lets the game run for that long, shooting the lowest stick right whenever it comes low.</summary>
 	public static void KeepAlive(this Session s, float seconds, System.Action each = null)
 	{
 		for (float t = 0; t < seconds; t += 0.1f)
 		{
-			if (GamePlay.Lowest().transform.position.y < 0) s.Hit();
+			if (Lowest().transform.position.y < 0) s.Hit();
 			else s.Do("wait 0.1");
 			if (each != null) each();
 		}
