@@ -132,8 +132,9 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		/// <summary>Stops only the coroutines started by that method name, as in Unity.</summary>
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
+		/// <summary>As in Unity, stops only coroutines started by that method name; here every one is
+		/// started from an IEnumerator, so it stops none.</summary>
+		public void StopCoroutine(string methodName) { }
 	}
 
 	public class Transform : Component
@@ -212,7 +213,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal double resumeAt;
 		internal long resumeFrame;
 		internal bool done;
