@@ -280,11 +280,6 @@ public class SoundManager : MonoBehaviour
 	}
 	public void SoundConOff()
 	{
-        if (!isMusic)
-        {
-            return;
-        }
-        
         if (isMusic)
         {
             myaudio.volume = 1f;
@@ -339,11 +334,10 @@ public class SoundManager : MonoBehaviour
     }
     public void StopHeartShieldBg()
     {
-        if (!isMusic)
+        if (isMusic)
         {
-            return;
+            myaudio.volume = 1f;
         }
-        myaudio.volume = 1f;
         if (!GameManager.Instance.IsPiano)
         {
             sndHeartshieldloop.Stop();
@@ -359,11 +353,6 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void PauseHeartShieldBg()
     {
-        if (!isMusic)
-        {
-            return;
-        }
-
         if (!GameManager.Instance.IsPiano)
         {
             sndHeartshieldloop.Pause();

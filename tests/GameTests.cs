@@ -168,9 +168,18 @@ public class GameTests
 		Assert.Equal(150 / 255f, Play.Find("Bg").GetComponent<Renderer>().material.GetColor("_TintColor").r, 3);
 		Assert.DoesNotContain("hidden: Heart5", s.Hit(wrong: true));
 		Assert.True(Play.Find("Heart5").activeSelf);
+		AudioSource loop = Play.Find("HeartShieldLoop").GetComponent<AudioSource>();
+		s.Do("click SoundManager.BtnMusic");
 		s.KeepAlive(12);
+		Assert.False(loop.isPlaying);
 		Assert.Equal("Heart", Play.Find("Heart1").GetComponent<Image>().sprite.name);
 		Assert.Contains("hidden: Heart5", s.Hit(wrong: true));
+
+		s.Do("click SoundManager.BtnMusic");
+		GamePlay.MakePower(GamePlay.Lowest(), "HS");
+		s.Hit();
+		s.Do("click SoundManager.BtnMusic", "click UIManager.BtnPause");
+		Assert.False(loop.isPlaying);
 	}
 
 	[Fact]
@@ -179,7 +188,8 @@ public class GameTests
 		Session s = GamePlay.Start(0);
 		Assert.Contains("shown: PauseScreen", s.Do("click UIManager.BtnPause", "wait 0.5"));
 		float y = GamePlay.Lowest().transform.position.y;
-		s.Do("wait 1", "click UIManager.BtnPauseBack", "wait 0.6");
+		s.Do("wait 1", "click SoundManager.BtnMusic", "click UIManager.BtnPauseBack", "wait 0.6");
+		Assert.False(Play.Find("ContinueLoop").GetComponent<AudioSource>().isPlaying);
 		Assert.Equal(y, GamePlay.Lowest().transform.position.y);
 		Assert.Equal("3", Play.Text("PauseCount"));
 		s.Do("wait 1");
