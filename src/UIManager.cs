@@ -490,6 +490,8 @@ public class UIManager : MonoBehaviour {
 		PlayerPrefs.SetInt ("Stickyshots", PlayerPrefs.GetInt ("Stickyshots") + score);
 		tmCoins.text = PlayerPrefs.GetInt ("Coins").ToString ();
 		tmGOScore.text = score.ToString ();
+		if (comboscore > tempcombo)
+			tempcombo = comboscore;
 		tmCombo.text = tempcombo.ToString ();
 		if (tempcombo > PlayerPrefs.GetInt ("Bestcombo"))
 			PlayerPrefs.SetInt ("Bestcombo", tempcombo);

@@ -79,6 +79,8 @@ public class GameTests
 		Assert.Equal("survive for 5 seconds", Play.Find("SurviveFor").GetComponent<TextMesh>().text);
 		while (!MainMenu.IsStop) s.Hit();
 		Assert.Equal(1, PlayerPrefs.GetInt("Surlevel"));
+		Assert.NotEqual("0", Play.Text("GOCombo"));
+		Assert.Equal(Play.Text("GOCombo"), PlayerPrefs.GetInt("Bestcombo").ToString());
 		Assert.Equal("LEVEL\n1", Play.Text("SurvivalResult"));
 		Assert.True(Play.Find("LevelComplete").activeSelf);
 
