@@ -307,8 +307,10 @@ public class GameManager : MonoBehaviour
 
     IEnumerator SlowMotion()
     {
-        // Captures the current speed as the target that the ramp-up returns to.
-        tempspeed = stickspeed;
+        // Captures the current speed as the target that the ramp-up returns to, unless a slow
+        // motion already under way holds it.
+        if (!issm)
+            tempspeed = stickspeed;
         issm = true;
         isdownsm = true;
         yield return new WaitForSeconds(.1f);
