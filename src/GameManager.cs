@@ -138,7 +138,7 @@ public class GameManager : MonoBehaviour
         {
              stickspeed = 3f;
             NormalTheme.SetActive(true);
-            // Shot mode starts with a run of 4 to 7 sticks of one colour; later runs are 6 to 11
+            // Shot mode starts with a run of 4 to 7 sticks of one colour; later runs are 7 to 12
             // long.
             shotno = Random.Range(4, 8);
             leftSideTex = PinkTexture;
@@ -572,6 +572,7 @@ public class GameManager : MonoBehaviour
                     tempsn= 0;
                     shotno = Random.Range(6,12);
                     isshotyellow = false;
+                    isRight = false;
                 }
             }
             else

@@ -101,7 +101,7 @@ public class GameTests
 		string[] tags = GameManager.Instance.StickList.Select(g => g.tag).ToArray();
 		int first = tags.TakeWhile(t => t == "Pink").Count();
 		Assert.InRange(first, 4, 7);
-		Assert.InRange(tags.Skip(first).TakeWhile(t => t == "Yellow").Count(), System.Math.Min(8, 16 - first), 13);
+		Assert.InRange(tags.Skip(first).TakeWhile(t => t == "Yellow").Count(), System.Math.Min(7, 16 - first), 12);
 	}
 
 	[Fact]
