@@ -122,7 +122,7 @@ public class GameTests
 	public void Slow_motion_from_the_S_key_or_its_stick_drops_to_1_holds_then_ramps_back()
 	{
 		Session s = GamePlay.Start(0);
-		s.Do("key S", "wait 1", "key S");
+		s.Do("key S");
 		float lowest = 9;
 		s.KeepAlive(4, () => lowest = System.Math.Min(lowest, GameManager.Instance.stickspeed));
 		Assert.InRange(lowest, 0.95f, 1.01f);
