@@ -637,7 +637,6 @@ public class GameManager : MonoBehaviour
 
     void AddStick()
     {
-        GameObject stick = (GameObject)Instantiate(sticks);
-        StickList.Add(stick);
+        StickList.Add(Instantiate(sticks));
     }
 }

@@ -119,8 +119,7 @@ public class TutorialScript : MonoBehaviour
 
     private void AddBullet()
     {
-        GameObject temp = (GameObject)Instantiate(Bullets);
-        BulletsList.Add(temp);
+        BulletsList.Add(Instantiate(Bullets));
         FireBullet(lasttap);
     }
 }

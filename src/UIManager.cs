@@ -324,7 +324,7 @@ public class UIManager : MonoBehaviour {
 	
 		ishos = true;
 		SoundManager.Instance.SoundHeartShieldBg ();
-		bgmaterial.SetColor ("_TintColor",new Color32((byte)150,(byte)(0),(byte)(0),(byte)(255)));
+		bgmaterial.SetColor ("_TintColor",new Color32(150,0,0,255));
 		for (int i = 0; i < LifeHeart.Length; i++) {
 			LifeHeart [i].GetComponent<Image> ().sprite = heartlock;
 		}
@@ -356,8 +356,7 @@ public class UIManager : MonoBehaviour {
 		AddBullet ();
 	}
 	void AddBullet(){
-		GameObject obj = Instantiate (Bullet);
-		BulletsList.Add (obj);
+		BulletsList.Add (Instantiate (Bullet));
 		FireBullet (lasttap);
 	}
 	/// <summary>
