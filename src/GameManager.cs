@@ -128,9 +128,9 @@ public class GameManager : MonoBehaviour
             SurvivalTheme.SetActive(true);
             // The stored survival level starts at 0, so level N asks the player to survive N*5
             // seconds, for example stored 1 shows Level 2 and 10 seconds.
-            int temp = PlayerPrefs.GetInt("Surlevel") + 1;
-            tmLevel.text = "Level   " + temp;
-            tmSeconds.text = "survive for " + temp * 5 + " seconds";
+            int level = PlayerPrefs.GetInt("Surlevel") + 1;
+            tmLevel.text = "Level   " + level;
+            tmSeconds.text = "survive for " + level * 5 + " seconds";
             leftSideTex = PinkTexture;
             RightSideTex = YellowTexture;
         }

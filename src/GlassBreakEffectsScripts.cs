@@ -13,9 +13,7 @@ public class GlassBreakEffectsScripts : MonoBehaviour {
 		for (int  i = 0; i < AllSprites.Count; i++)
 		{
 			// Every sprite in the list needs a Rigidbody2D for the push.
-			Rigidbody2D rgb= AllSprites[i].transform.GetComponent<Rigidbody2D>();
-			int pw=Random.Range(0,200);
-			rgb.AddForce( Vector2.up* pw);
+			AllSprites[i].transform.GetComponent<Rigidbody2D>().AddForce( Vector2.up* Random.Range(0,200));
 
             iTween.FadeTo(AllSprites[i].gameObject, iTween.Hash("a", 0, "time", .5f, "easetype", iTween.EaseType.easeInExpo));
             iTween.RotateAdd(AllSprites[i].gameObject, iTween.Hash("z", Random.Range(-180,180), "time", .5f, "easetype", iTween.EaseType.linear));

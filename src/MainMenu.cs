@@ -489,8 +489,7 @@ public class MainMenu : MonoBehaviour
 		SoundManager.Instance.SoundGift ();
 		// The 25 coins are saved at once. The number on screen catches up in GiftTxtEffect.
 		PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + 25);
-		int newcoin = PlayerPrefs.GetInt("Coins");
-		StartCoroutine(GiftTxtEffect(newcoin));
+		StartCoroutine(GiftTxtEffect(PlayerPrefs.GetInt("Coins")));
 	}
 
 	IEnumerator GiftTxtEffect( int newcoins){

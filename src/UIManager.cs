@@ -233,9 +233,8 @@ public class UIManager : MonoBehaviour {
 		scoretimer = 0;
 		// Font grows by 3 per hit up to about 150; Update drops it back to 50 after half a second
 		// without a hit.
-		int fs = tmScore.fontSize + 3;
 		if (tmScore.fontSize < 150)
-			tmScore.fontSize = fs;
+			tmScore.fontSize += 3;
 	}
 	public void WrongHit(){
 		SoundManager.Instance.SoundWrongHit ();
@@ -484,8 +483,7 @@ public class UIManager : MonoBehaviour {
 
 		}
 		// One coin for every five points, rounded down: 23 points give 4 coins.
-		int coin = score / 5;
-		PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + coin);
+		PlayerPrefs.SetInt ("Coins", PlayerPrefs.GetInt ("Coins") + score / 5);
 		PlayerPrefs.SetInt ("Stickyshots", PlayerPrefs.GetInt ("Stickyshots") + score);
 		tmCoins.text = PlayerPrefs.GetInt ("Coins").ToString ();
 		tmGOScore.text = score.ToString ();
