@@ -344,12 +344,12 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits 5 seconds no matter what the argument is, and leaves the power flag alone if a reset
-    /// happened or the game is stopped.
+    /// Waits the given seconds, and leaves the power flag alone if a reset happened or the game is
+    /// stopped.
     /// </summary>
     IEnumerator ChangeColor(float time)
     {
-       yield return new WaitForSeconds(5);
+       yield return new WaitForSeconds(time);
         if(!isReset && !MainMenu.IsStop)
         IsPowerOn = false;
     }
