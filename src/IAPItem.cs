@@ -11,8 +11,4 @@ public class IAPItem
     /// Coins granted when this is a consumable. Other product types do not use it.
     /// </summary>
     public int value;
-
-    public IAPItem()
-    {
-    }
 }

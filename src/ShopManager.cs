@@ -4,11 +4,6 @@ using UnityEngine.Purchasing;
 
 public class ShopManager : MonoBehaviour
 {
-
-    public ShopManager()
-    {
-    }
-
     /// <summary>
     /// Subscribing here and unsubscribing in OnDisable means a hidden shop gets no purchase
     /// callbacks. It also means re-enabling never adds a second handler.

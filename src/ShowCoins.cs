@@ -7,11 +7,6 @@ public class ShowCoins : MonoBehaviour
 
     public static ShowCoins instance;
 
-    public ShowCoins()
-    {
-
-    }
-
     void Awake()
     {
         // The instance that runs Awake most recently is the one ShopManager updates.
