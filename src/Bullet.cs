@@ -39,7 +39,7 @@ public class Bullet : MonoBehaviour
             else
             WhiteT.SetActive(true);
         }
-        else if (mytag == gameObject.tag)
+        else
         {
             if (!ispiano)
                 PinkT.SetActive(true);
@@ -61,7 +61,7 @@ public class Bullet : MonoBehaviour
             else
             WhiteT.SetActive(false);
         }
-        else if (mytag == gameObject.tag)
+        else
         {
             if (!ispiano)
             PinkT.SetActive(false);

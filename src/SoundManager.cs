@@ -272,10 +272,7 @@ public class SoundManager : MonoBehaviour
         {
             return;
         }
-        if (isMusic)
-        {
-            myaudio.volume = .1f;
-        }
+        myaudio.volume = .1f;
 		conloopsound.Play();
 	}
 	public void SoundConOff()

@@ -19,14 +19,13 @@ public class TutBullet : MonoBehaviour {
     void OnEnable()
     {
         mytag = gameObject.tag;
-        // The second branch compares the tag with itself, so any tag other than Yellow turns on
-        // the pink trail.
+        // Any tag other than Yellow turns on the pink trail.
         if (mytag == "Yellow")
         {
             YellowT.SetActive(true);
 
         }
-        else if (mytag == gameObject.tag)
+        else
         {
             PinkT.SetActive(true);
         }
@@ -39,7 +38,7 @@ public class TutBullet : MonoBehaviour {
             YellowT.SetActive(false);
 
         }
-        else if (mytag == gameObject.tag)
+        else
         {
             PinkT.SetActive(false);
         }

@@ -99,7 +99,7 @@ public class UIManager : MonoBehaviour {
 	/// isSurvival and starts the countdown.
 	/// </summary>
 	public void SetBullets(){
-		if (GameManager.Instance.gameMode == GameMode.Classic || GameManager.Instance.gameMode == GameMode.Classic || 
+		if (GameManager.Instance.gameMode == GameMode.Classic || 
 			GameManager.Instance.gameMode == GameMode.Flash || GameManager.Instance.gameMode == GameMode.Shot) {
 			tmScore.gameObject.SetActive (true);
 			LeftMaterial = PinkMaterial;
